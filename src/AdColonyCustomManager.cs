@@ -1,0 +1,40 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// AdColony provider for the ad interface; it reports no ads available and its show calls do
+/// nothing.
+/// </summary>
+public class AdColonyCustomManager : PersistentLocalSingleton<AdColonyCustomManager> , AdProviderInterface 
+{
+	public bool hasBanner ()
+	{
+		return false;
+	}
+
+	public void showBanner (string bannerAlignment, Action onClickAction)
+	{
+	}
+
+	public void hideBanner ()
+	{
+	}
+
+	public bool hasInterstitial ()
+	{
+		return false;
+	}
+
+	public void showInterstitial (Action onClickAction)
+	{
+	}
+
+	public bool hasVideo (string placement)
+	{
+		return false;
+	}
+
+	public void showVideo (string placement, Action onRewardAction)
+	{
+	}
+}

@@ -1,0 +1,50 @@
+using UnityEngine;
+
+public abstract class CustomUnitySingleton<T> : MonoBehaviour
+    where T : Component {
+
+    protected static T _instance;
+    public static T Instance {
+        get {
+            var instance = _instance;
+            // ReferenceEquals skips Unity's null override, so a destroyed instance is still
+            // returned until OnDestroy clears it.
+            if (ReferenceEquals(instance, null))
+            {
+                instance = FindObjectOfType<T>();
+                _instance = instance;
+            }
+            return instance;
+        }
+    }
+    public static bool hasInstance = false;
+
+    protected CustomUnitySingleton() {
+    }
+
+
+    private void Awake() {
+        // Only the first object registers. Later ones stay alive but unregistered.
+        if (_instance == null) {
+            _instance = this as T;
+            hasInstance = true;
+            if (enabled) CustomAwake();
+        }
+    }
+
+    protected virtual void CustomAwake() { }
+
+    protected virtual void Start() {
+
+    }
+
+    void OnDestroy()
+    {
+        CustomOnDestroy();
+        // Lets Instance search the scene again.
+        _instance = null;
+        hasInstance = false;
+    }
+
+    protected virtual void CustomOnDestroy() { }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Class with no members.
+/// </summary>
+public class GSFUConnector {
+}

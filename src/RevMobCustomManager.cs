@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Persistent singleton with no members.
+/// </summary>
+public class RevMobCustomManager : CustomUnitySingletonPersistent<RevMobCustomManager>{
+}

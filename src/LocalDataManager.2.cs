@@ -78,6 +78,7 @@ public class LocalDataManager : CustomUnitySingletonPersistent<LocalDataManager>
 	/// </summary>
 	protected override void Start ()
 	{
+		PlayFab.PlayFabSettings.TitleId = playfabTitleId;
 		getData(delegate {
 			isDataLoaded = true;
 			// The object may have been destroyed while the request was in flight, so the queued

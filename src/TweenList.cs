@@ -1,8 +1,7 @@
 using UnityEngine;
-using Holoville.HOTween;
 
 /// <summary>
-/// Empty component; the HOTween import is unused here.
+/// Empty component.
 /// </summary>
 public class TweenList : MonoBehaviour
 {

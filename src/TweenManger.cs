@@ -1,8 +1,7 @@
 using UnityEngine;
-using Holoville.HOTween;
 
 /// <summary>
-/// Singleton shell with no members; the HOTween import is unused here.
+/// Singleton shell with no members.
 /// </summary>
 public class TweenManger : CustomSingleton<TweenManger>
 {

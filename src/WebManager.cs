@@ -41,10 +41,6 @@ public class WebManager : CustomUnitySingletonPersistent<WebManager> {
 		"http://www.kibagames.com/"
 	};
 
-	/// <summary>
-	/// These two arrays hold ten entries against eleven enum values, so the last value has no entry
-	/// in them.
-	/// </summary>
 	public static string[] cobrandSpriteName = new string[]{
 		"",
 		"DAILYFREEGAMES",
@@ -56,6 +52,7 @@ public class WebManager : CustomUnitySingletonPersistent<WebManager> {
 		"NOWGAMEZ",
 		"TROCHOIVUI",
 		"Y8",
+		"KIBAGAMES",
 	};
 
 	public static string[] cobrandName = new string[]{
@@ -69,6 +66,7 @@ public class WebManager : CustomUnitySingletonPersistent<WebManager> {
 		"NOWGAMEZ",
 		"TROCHOIVUI",
 		"Y8",
+		"KIBAGAMES",
 	};
 
 	protected override void CustomAwake ()

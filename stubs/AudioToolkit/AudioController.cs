@@ -17,6 +17,13 @@ public class AudioController : SingletonMonoBehaviour<AudioController>
     public readonly Dictionary<string, float> categoryVolumes = new Dictionary<string, float>();
     private string music;
 
+    /// <summary>It persists across scene loads, as the toolkit's controller does when set to.</summary>
+    protected override void Awake()
+    {
+        base.Awake();
+        DontDestroyOnLoad(gameObject);
+    }
+
     private static AudioController device
     {
         get

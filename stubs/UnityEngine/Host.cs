@@ -303,7 +303,7 @@ namespace UnityEngine
         private static bool serialized(FieldInfo f)
         {
             var type = f.FieldType;
-            if (f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(type) || f.IsInitOnly) return false;
+            if (f.IsDefined(typeof(NonSerializedAttribute), false) || typeof(Delegate).IsAssignableFrom(type) || f.IsInitOnly) return false;
             // Unity serializes no dictionary or other collection of the class library but List.
             if (type.Assembly == typeof(object).Assembly && !type.IsValueType && !type.IsArray && type != typeof(string)
                 && !(type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))) return false;
@@ -326,7 +326,7 @@ namespace UnityEngine
                 foreach (var item in list) copy.Add(copyValue(item, map));
                 return copy;
             }
-            if (!value.GetType().IsSerializable) return value;
+            if (!value.GetType().IsDefined(typeof(SerializableAttribute), false)) return value;
             var clone = Activator.CreateInstance(value.GetType());
             copyFields(value, clone, map);
             return clone;

@@ -44,7 +44,7 @@ namespace UnityEngine
         #region Scenes
         /// <summary>Registers a scene's builder; scenes are numbered in the order they are added.</summary>
         public static void addScene(string name, Action build) { scenes.Add(new KeyValuePair<string, Action>(name, build)); }
-        public static void start() { loadScene(0); }
+        public static void start() { load(0); }
 
         /// <summary>Builds objects with their Awake and OnEnable held, then runs them in creation order.</summary>
         public static void build(Action builder)
@@ -71,7 +71,8 @@ namespace UnityEngine
             return index < 0 ? null : requestScene(index);
         }
 
-        private static void loadScene(int index)
+        /// <summary>Loads a scene at once: objects not kept by DontDestroyOnLoad go, the scene is built.</summary>
+        public static void load(int index)
         {
             foreach (var go in objects.ToArray()) if (go && go.transform.parent == null && !go.persistent) destroy(go);
             activeScene = index;
@@ -100,7 +101,7 @@ namespace UnityEngine
                 int index = pendingScene;
                 var operation = pendingOperation;
                 pendingScene = -1;
-                loadScene(index);
+                load(index);
                 operation.isDone = true;
             }
             foreach (var www in downloads.ToArray()) www.finish();

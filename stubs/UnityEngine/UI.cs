@@ -124,7 +124,7 @@ namespace UnityEngine.UI
         public void OnPointerClick(PointerEventData eventData) { if (interactable) isOn = !isOn; }
     }
 
-    /// <summary>The content moves inside this object's rect (or the viewport's): by the normalized positions and by drags.</summary>
+    /// <summary>The content (sized by sizeDelta plus the view's size where its anchors stretch) moves inside this object's rect (or the viewport's): by the normalized positions and by drags.</summary>
     public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
         public RectTransform content;
@@ -137,7 +137,7 @@ namespace UnityEngine.UI
             get
             {
                 var view = viewport != null ? viewport : (RectTransform)transform;
-                return content.sizeDelta - view.sizeDelta;
+                return content.sizeDelta + Vector2.Scale(content.anchorMax - content.anchorMin, view.sizeDelta) - view.sizeDelta;
             }
         }
 

@@ -376,8 +376,9 @@ namespace UnityEngine
         {
             var system = Object.FindObjectOfType<EventSystem>();
             if (system != null && !system.enabled) return;
-            foreach (var c in target.components.ToArray())
-                if (c is T handler && (!(c is Behaviour b) || b.isActiveAndEnabled)) guard(() => handle(handler));
+            // As Unity's event system does, the handlers are listed before any of them runs.
+            var handlers = target.components.Where(c => c is T && (!(c is Behaviour b) || b.isActiveAndEnabled)).Cast<T>().ToArray();
+            foreach (var handler in handlers) guard(() => handle(handler));
         }
 
         /// <summary>The renderer's stand-in: the texts of the active Text components, in hierarchy order.</summary>

@@ -180,7 +180,7 @@ public class ControlTests : GameTest
         Assert.Equal(8 / 3f, projector.aspectRatio, 3);
         // Straight down, turned by the car's yaw alone.
         Assert.Equal(0, Vector3.Angle(new Vector3(0.5f, 0, 0.866f), shadow.transform.rotation * Vector3.up), 1);
-        LensFlare flare = lamp.GetComponentInChildren<LensFlare>();
+        LensFlare flare = lamp.GetComponentsInChildren<LensFlare>()[0];
         Assert.Equal(1, flare.brightness, 3);
         lamp.compareCameraAngle = true;
         lamp.transform.localRotation = Quaternion.Euler(0, 150, 0);

@@ -115,8 +115,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
-        public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
-        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();
@@ -143,8 +141,6 @@ namespace UnityEngine
         public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
     }

@@ -11,6 +11,7 @@ public class AdTestScript : MonoBehaviour {
 		// The table is sized first so that elementsList has a row for every provider before the
 		// loop reads it.
 		table.number = GlobalAdManager.Instance.adProviderObjects.Length;
+		table.refresh();
 
 		for (int i = 0; i < table.number; i++) {
 			// Copies the loop variable so each click delegate captures its own row index and not

@@ -31,9 +31,9 @@ public class CrosspromotionInterstitial : BaseUIButtonScript
             index = (index + 1) % CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.crossPromotionInterstitialMaxGames;
 
             PersistentLocalSingleton<CrosspromotionManager>.Instance.setSpriteImage(image, index);
-            // The title is read without the range check used for the link below, so the max-games
-            // limit must not exceed the thumbs count.
-            title.text = CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.crossPromotion.thumbs[index].name;
+            title.text = ((CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.crossPromotion.thumbs.Count > index) ?
+                CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.crossPromotion.thumbs[index].name :
+                CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.crossPromotion.thumbs[0].name);
 
             string mLink = ((CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.crossPromotion.thumbs.Count > index) ?
                 CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.crossPromotion.thumbs[index].link.platformValue :

@@ -49,11 +49,9 @@ public class FramesAnimationUI : MonoBehaviour
                 // or less advances one frame each Update.
                 mDelta = (delay2 > 0f) ? (mDelta - delay2) : 0;
                 mIndex = mIndex + direction;
-                // Reaching index 0 counts as an end, so in reverse the loop jumps to the last
-                // frame without showing frame 0.
-                if (mIndex >= textures.Length || mIndex <= 0) {
+                if (mIndex >= textures.Length || mIndex < 0) {
                     if(loop) {
-                        mIndex = ((mIndex <= 0) ? textures.Length - 1 : 0);
+                        mIndex = ((mIndex < 0) ? textures.Length - 1 : 0);
                     } else {
                         // Without looping, the end action runs once and is then cleared.
                         mActive = false;

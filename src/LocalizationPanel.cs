@@ -15,6 +15,7 @@ public class LocalizationPanel : MonoBehaviour {
             CustomUnitySingletonPersistent<LocalDataManager>.Instance.localData.localizationStrings.Keys.CopyTo(languages, 0);
             
             table.number = languages.Length;
+            table.refresh();
 
             for (int i = 0; i < table.number; i++)
             {

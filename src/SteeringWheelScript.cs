@@ -82,7 +82,7 @@ public class SteeringWheelScript : BaseUIButtonScript , IBeginDragHandler, IDrag
         currentTouch = eventData.position;
         // Stores the offset between the current wheel angle and the finger so grabbing causes no
         // jump.
-        angleDelta = transform.eulerAngles.z - CurrentTouchAngle;
+        angleDelta = zRotValue - CurrentTouchAngle;
     }
 
     public void OnDrag(PointerEventData eventData)

@@ -58,7 +58,7 @@ public class TransitionManager : CustomUnitySingletonPersistent<TransitionManage
 	/// Passes the build index as a string to be used as the scene name.
 	/// </summary>
 	public void nextScene() {
-		if (SceneManager.GetActiveScene ().buildIndex < SceneManager.sceneCount) {
+		if (SceneManager.GetActiveScene ().buildIndex + 1 < SceneManager.sceneCountInBuildSettings) {
 			navigateToScene((SceneManager.GetActiveScene().buildIndex + 1).ToString());
 		}
 	}

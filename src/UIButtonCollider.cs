@@ -34,6 +34,10 @@ public class UIButtonCollider : Graphic
                 rectTransform.offsetMax = new Vector2(lockedOffset, lockedOffset);
                 break;
             case OffsetType.Separate:
+                rectTransform.anchorMin = new Vector2(0, 0);
+                rectTransform.anchorMax = new Vector2(1, 1);
+                rectTransform.offsetMin = new Vector2(-xOffset, -yOffset);
+                rectTransform.offsetMax = new Vector2(xOffset, yOffset);
                 break;
         }
     }

@@ -14,6 +14,10 @@ public class UICustomKnob : BaseUIButtonScript, IBeginDragHandler, IDragHandler,
 	/// Lets a value set before Awake win over startValue.
 	/// </summary>
 	private bool isValueAlreadySet = false;
+	/// <summary>
+	/// The last value set, mapped again in Awake once the limits are known.
+	/// </summary>
+	private float mValue;
 	
     public float value
     {
@@ -24,6 +28,7 @@ public class UICustomKnob : BaseUIButtonScript, IBeginDragHandler, IDragHandler,
         set
         {
             isValueAlreadySet = true;
+            mValue = value;
             zRotValue = lowLimit + (upLimit - lowLimit) * Mathf.Clamp01(value);
         }
     }
@@ -47,8 +52,7 @@ public class UICustomKnob : BaseUIButtonScript, IBeginDragHandler, IDragHandler,
         // is -180 degrees.
         upLimit = cwRotation ? -360 : MAX_ROTATION;
 
-        if (!isValueAlreadySet)
-            value = startValue;
+        value = isValueAlreadySet ? mValue : startValue;
 
         if (circularBar != null)
         {

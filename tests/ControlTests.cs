@@ -50,6 +50,12 @@ public class ControlTests : GameTest
         Host.run(10);
         Assert.Equal(0, wheel.value);
         Assert.Equal(90 * way * Math.Pow(0.88, 10), Utils.ShortAngleDifDeg(wheel.transform.eulerAngles.z, 0), 2);
+        // Grabbed again on a mirrored dashboard, the wheel goes on from where it was.
+        wheel.transform.parent.localScale = new Vector3(-1, 1, 1);
+        Host.run();
+        wheel.OnBeginDrag(at(0));
+        Host.run();
+        Assert.Equal(-0.5 * way * Math.Pow(0.88, 11), wheel.value, 3);
     }
 
     [Theory]
@@ -65,6 +71,12 @@ public class ControlTests : GameTest
             knob.circularBar = Game.create<Image>();
             knob.cwRotation = clockwise;
             knob.startValue = 0.25f;
+            if (clockwise)
+            {
+                // A value set before Awake wins over startValue.
+                knob.startValue = 0.75f;
+                knob.value = 0.25f;
+            }
         });
         Host.run(1);
         Assert.Equal(clockwise ? 270 : 90, knob.knobObject.eulerAngles.z, 2);
@@ -225,7 +237,7 @@ public class ControlTests : GameTest
     }
 
     [Fact]
-    public void LockedColliderStretchesOverItsParentByTheOffset()
+    public void ColliderStretchesOverItsParentByItsOffsets()
     {
         var hit = Game.ui("Hit", null, typeof(UIButtonCollider)).GetComponent<UIButtonCollider>();
         hit.offsetType = UIButtonCollider.OffsetType.Locked;
@@ -236,6 +248,11 @@ public class ControlTests : GameTest
         Assert.Equal(Vector2.one, rect.anchorMax);
         Assert.Equal(new Vector2(-10, -10), rect.offsetMin);
         Assert.Equal(new Vector2(10, 10), rect.offsetMax);
+        hit.offsetType = UIButtonCollider.OffsetType.Separate;
+        hit.xOffset = 5;
+        hit.mUpdate();
+        Assert.Equal(new Vector2(-5, 0), rect.offsetMin);
+        Assert.Equal(new Vector2(5, 0), rect.offsetMax);
     }
 
     [Fact]
@@ -283,6 +300,8 @@ public class ControlTests : GameTest
         Host.click(next);
         shows(1);
         Host.click(next);
+        shows(2);
+        Host.drag(view, new Vector2(300, 150), new Vector2(50, 150), 5);
         shows(2);
         Host.click(prev);
         shows(1);

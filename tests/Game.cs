@@ -10,7 +10,7 @@ using Xunit;
 
 /// <summary>
 /// The persistent managers, booted once as the game's first scene builds them, on a title whose
-/// data lives in a temporary folder; scene 1 is an empty scene that each test starts from.
+/// data lives in a temporary folder; scene 1 is an empty scene that each test starts from, scene 2 another.
 /// </summary>
 public static class Game
 {
@@ -29,7 +29,7 @@ public static class Game
     'English': { 'LanguageName': 'English', 'Title': 'Garage', 'Play': 'Play' },
     'Spanish': { 'LanguageName': 'Español', 'Title': 'Taller' } } },
   'TitleData': {
-    'GeneralSettings': { 'appName': 'Test Game', 'appNameTitle': 'Test Game', 'crossPromotionInterstitialMaxGames': 3,
+    'GeneralSettings': { 'appName': 'Test Game', 'appNameTitle': 'Test Game', 'crossPromotionInterstitialMaxGames': 4,
       'storeSettings': { 'startCoins': 250, 'startDiamonds': 30 },
       'crossPromotion': { 'thumbs': [
         { 'name': 'Truck', 'thumb': 'file://DIR/a.png', 'link': { 'googlePlay': 'gp://truck', 'iTunes': 'it://truck' } },
@@ -41,6 +41,7 @@ public static class Game
         Host.systemLanguage = SystemLanguage.English;
         Host.addScene("Managers", buildManagers);
         Host.addScene("Test", () => { });
+        Host.addScene("Next", () => { });
         Host.start();
         LocalDataManager.Instance.getLocalData(() => { queuedCalls++; });
         Host.run(2);

@@ -1,17 +1,12 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 public class SceneFlowTests : GameTest
 {
     private TransitionManager manager => TransitionManager.Instance;
-
-    /// <summary>The preloaders live in the first scene: the test scene stands in for it, so nextScene loads scene 1.</summary>
-    private static void asFirstScene()
-    {
-        typeof(Host).GetProperty("activeScene").SetValue(null, 0);
-    }
 
     [Fact]
     public void TheCoverHidesTheSceneLoadUntilSettingsArrive()
@@ -23,7 +18,6 @@ public class SceneFlowTests : GameTest
             preloader.logo = Game.ui("Logo", preloader.transform);
             preloader.logo.SetActive(false);
         });
-        asFirstScene();
         Transition cover = manager.transition;
         GameObject[] dots = cover.loadGameObject.GetComponent<LoadingAnimation>().points;
         EventSystem events = EventSystemCustomManager.Instance.GetComponent<EventSystem>();
@@ -65,7 +59,6 @@ public class SceneFlowTests : GameTest
             frames.loop = false;
             start.GetComponent<SimpleAnimationPreloader>().animationObject = frames;
         });
-        asFirstScene();
         Host.runSeconds(0.9f);
         Assert.False(manager.isLocked);
         if (web)
@@ -74,5 +67,8 @@ public class SceneFlowTests : GameTest
         Assert.True(manager.isLocked);
         Host.runSeconds(1);
         Assert.False(start || manager.isLocked);
+        Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
+        manager.nextScene();
+        Assert.False(manager.isLocked);
     }
 }

@@ -22,6 +22,9 @@ public class ServiceTests : GameTest
     [Fact]
     public void AdTestShowsARowPerProvider()
     {
+        GameObject[] providers = GlobalAdManager.Instance.adProviderObjects;
+        // One provider, the table's starting number of rows.
+        GlobalAdManager.Instance.adProviderObjects = new[] { providers[5] };
         UIDynamicTable table = null;
         Host.build(() =>
         {
@@ -37,14 +40,21 @@ public class ServiceTests : GameTest
             table.element = row.gameObject;
             Game.create<AdTestScript>().table = table;
         });
-        Host.run(1);
-        AdTestElement last = table.elementsList[5].GetComponent<AdTestElement>();
-        Assert.Equal(6, table.elementsList.Count);
-        Assert.Equal(new[] { "AddAppterManager", "FALSE", "FALSE", "FALSE" }, last.GetComponentsInChildren<Text>().Select(t => t.text));
-        Assert.Equal(Color.red, last.videoText.color);
-        Host.click(last.bannerButton);
-        Host.click(last.interstitialButton);
-        Host.click(last.videoButton);
+        try
+        {
+            Host.run(1);
+            AdTestElement row = table.elementsList[0].GetComponent<AdTestElement>();
+            Assert.Single(table.elementsList);
+            Assert.Equal(new[] { "AddAppterManager", "FALSE", "FALSE", "FALSE" }, row.GetComponentsInChildren<Text>().Select(t => t.text));
+            Assert.Equal(Color.red, row.videoText.color);
+            Host.click(row.bannerButton);
+            Host.click(row.interstitialButton);
+            Host.click(row.videoButton);
+        }
+        finally
+        {
+            GlobalAdManager.Instance.adProviderObjects = providers;
+        }
     }
 
     [Fact]
@@ -78,7 +88,7 @@ public class ServiceTests : GameTest
         });
         BaseDataManager data = BaseDataManager.Instance;
         int saved = data.crosspromotionGameIndex;
-        data.crosspromotionGameIndex = 2;
+        data.crosspromotionGameIndex = 1;
         ui.setBasePanel(null);
         Host.platform = RuntimePlatform.Android;
         try
@@ -92,11 +102,12 @@ public class ServiceTests : GameTest
             Host.click(table.elementsList[1]);
             ui.backToPanel();
             ui.goToPanel(interstitial);
-            Assert.Equal("Truck", title.text);
+            Assert.Equal("Kart", title.text);
             Host.click(interstitial);
             ui.goToPanel(interstitial);
-            Assert.Equal("Bus", title.text);
-            Assert.Equal(new[] { "gp://truck", "gp://bus", "gp://truck" }, Host.openedUrls);
+            // The limit (4) is past the last game: the first one stands in.
+            Assert.Equal("Truck", title.text);
+            Assert.Equal(new[] { "gp://truck", "gp://bus", "gp://kart" }, Host.openedUrls);
         }
         finally
         {

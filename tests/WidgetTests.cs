@@ -72,6 +72,8 @@ public class WidgetTests : GameTest
         Host.run(1);
         Assert.Same(frames.textures[1], image.sprite.texture);
         Host.run(1);
+        Assert.Same(frames.textures[0], image.sprite.texture);
+        Host.run(1);
         Assert.Same(frames.textures[2], image.sprite.texture);
     }
 

@@ -20,7 +20,7 @@ namespace UnityEngine
         internal static readonly List<Timed> invokes = new List<Timed>();
         internal static readonly List<WWW> downloads = new List<WWW>();
         internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
-        private static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
+        internal static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
         private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         private static List<Behaviour> held;
         private static int pendingScene = -1;
@@ -62,6 +62,7 @@ namespace UnityEngine
 
         internal static AsyncOperation requestScene(int index)
         {
+            if (index < 0 || index >= scenes.Count) return null;
             pendingScene = index;
             return pendingOperation = new AsyncOperation();
         }

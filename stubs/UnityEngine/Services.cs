@@ -215,7 +215,7 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        public static int sceneCount { get { return 1; } }
+        public static int sceneCountInBuildSettings { get { return Host.scenes.Count; } }
         public static Scene GetActiveScene() { return new Scene { buildIndex = Host.activeScene }; }
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return Host.requestScene(sceneBuildIndex); }
         public static AsyncOperation LoadSceneAsync(string sceneName) { return Host.requestScene(sceneName); }

@@ -157,7 +157,12 @@ namespace UnityEngine.UI
         {
             content.anchoredPosition += new Vector2(horizontal ? eventData.delta.x : 0, vertical ? eventData.delta.y : 0);
         }
-        public void OnEndDrag(PointerEventData eventData) { }
+        /// <summary>Brings the content back within its bounds, as the default elastic movement does.</summary>
+        public void OnEndDrag(PointerEventData eventData)
+        {
+            if (horizontal) horizontalNormalizedPosition = Mathf.Clamp01(horizontalNormalizedPosition);
+            if (vertical) verticalNormalizedPosition = Mathf.Clamp01(verticalNormalizedPosition);
+        }
     }
 
     public abstract class LayoutGroup : UIBehaviour

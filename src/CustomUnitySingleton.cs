@@ -24,8 +24,9 @@ public abstract class CustomUnitySingleton<T> : MonoBehaviour
 
 
     private void Awake() {
-        // Only the first object registers. Later ones stay alive but unregistered.
-        if (_instance == null) {
+        // Only the first object registers, or the one Instance found before its Awake. Later ones
+        // stay alive but unregistered.
+        if (_instance == null || _instance == this) {
             _instance = this as T;
             hasInstance = true;
             if (enabled) CustomAwake();
@@ -41,9 +42,11 @@ public abstract class CustomUnitySingleton<T> : MonoBehaviour
     void OnDestroy()
     {
         CustomOnDestroy();
-        // Lets Instance search the scene again.
-        _instance = null;
-        hasInstance = false;
+        // Lets Instance search the scene again once the registered object is gone.
+        if (_instance == this) {
+            _instance = null;
+            hasInstance = false;
+        }
     }
 
     protected virtual void CustomOnDestroy() { }

@@ -11,6 +11,7 @@ public class FramesAnimationUI : MonoBehaviour
     private int mIndex = 0;
     private int direction = 0;
     private Action endAction = null;
+    private Sprite mSprite = null;
 
 
     public float delay = 1f;
@@ -63,8 +64,11 @@ public class FramesAnimationUI : MonoBehaviour
                 }
 
                 mIndex = Mathf.Clamp(mIndex, 0, textures.Length - 1);
-                // Each step allocates a new Sprite.
-                image.sprite = Sprite.Create(textures[mIndex], new Rect(0, 0, textures[mIndex].width, textures[mIndex].height), new Vector2(0.5f, 0.5f));
+                // Each step allocates a new Sprite and destroys the one it made before.
+                if (mSprite != null) {
+                    Destroy(mSprite);
+                }
+                image.sprite = mSprite = Sprite.Create(textures[mIndex], new Rect(0, 0, textures[mIndex].width, textures[mIndex].height), new Vector2(0.5f, 0.5f));
             }
         }
     }

@@ -51,13 +51,13 @@ public class LoadImageFromUrl {
     }
 
     /// <summary>
-    /// Must not be called before the coroutine has created the request. After a failed download the
-    /// callback is dropped.
+    /// Runs the callback at once after a successful download, else when it succeeds. After a failed
+    /// download the callback is dropped.
     /// </summary>
     public void getTextureOnDownload(Action endDownload)
     {
-        if(wwwData.isDone) {
-            if(isDownloadSuccess && endDownload != null) {
+        if(isDownloadSuccess) {
+            if(endDownload != null) {
                 endDownload();
             }
         } else {
@@ -67,8 +67,10 @@ public class LoadImageFromUrl {
 
     public void setSpriteImage(Image image) {
         getTextureOnDownload(() => {
-            // The callback runs later, so the image may have been destroyed by then.
-            image.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+            // The callback runs later, so the image may have been destroyed by then. Each read of
+            // texture decodes a new one, so it is read once.
+            Texture2D mTexture = texture;
+            image.sprite = Sprite.Create(mTexture, new Rect(0, 0, mTexture.width, mTexture.height), new Vector2(0.5f, 0.5f));
         });    
     }
 }

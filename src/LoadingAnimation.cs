@@ -22,6 +22,7 @@ public class LoadingAnimation : MonoBehaviour
 
     public void StartAnimation()
     {
+        StopAllCoroutines();
         indexPoint = -1;
         Utils.SetActive(points, false);
         

@@ -130,7 +130,7 @@ public class LocalDataManager : CustomUnitySingletonPersistent<LocalDataManager>
 			LocalDataParser.string2Object (publisherData[PublisherData_Localization], localData.localizationStrings);
 
 			PlayFabConnector.getAllClientTitleData(delegate(Dictionary<string, string> titleData) {
-				if(titleData != null) {
+				if(titleData != null && titleData.ContainsKey(TitleData_GeneralSettings) && titleData.ContainsKey(TitleData_AdCodes)) {
 					// General settings are parsed into the root object and ad codes into their own
 					// field, then the whole object is saved as the offline copy.
 					LocalDataParser.string2Object (titleData[TitleData_GeneralSettings], localData);
@@ -166,7 +166,7 @@ public class LocalDataManager : CustomUnitySingletonPersistent<LocalDataManager>
 				LocalDataParser.string2Object(localDataString, localData);
 			}
 			
-			if (localData.localizationStrings ["English"].ContainsValue (text)) {
+			if (localData.localizationStrings.ContainsKey ("English") && localData.localizationStrings ["English"].ContainsValue (text)) {
 				
 				returnString = Utils.GetKey (localData.localizationStrings ["English"], text);
 				
@@ -197,9 +197,15 @@ public class LocalDataManager : CustomUnitySingletonPersistent<LocalDataManager>
 				LocalDataParser.string2Object(localDataString, localData);
 			}
 			
-			// Throws when the key is missing from the English table, because this branch has no
-			// check of its own.
-			returnString = localData.localizationStrings ["English"] [key];
+			if (localData.localizationStrings.ContainsKey ("English") && localData.localizationStrings ["English"].ContainsKey (key)) {
+				
+				returnString = localData.localizationStrings ["English"] [key];
+				
+			} else {
+				
+				Debug.LogWarning ("Language Key not found!");
+				
+			}
 			
 		} else {
 			

@@ -30,7 +30,8 @@ public abstract class PersistentLocalSingleton<T> : MonoBehaviour where T : Comp
 
     void Awake() {
         DontDestroyOnLoad(transform.root.gameObject);
-        if (_instance == null) {
+        // Instance may have found this object already, before its Awake.
+        if (_instance == null || _instance == this) {
             _instance = this as T;
             hasInstance = true;
             CustomAwake();

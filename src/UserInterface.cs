@@ -88,7 +88,7 @@ public class UserInterface : CustomUnitySingleton<UserInterface>
 
             CustomUnitySingletonPersistent<AnalyticsManager>.Instance.changeScreen("NavigateToScreen",
             new Dictionary<string, object> { 
-                    { "Screen", currentScreen}, 
+                    { "Screen", screen}, 
                     { "Panel", firstPanel != null ? firstPanel.name : "NONE" }});
 
             screenFirstPanel = firstPanel;

@@ -52,7 +52,7 @@ public class InterfaceTests : GameTest
         Assert.Equal(ui.flags[1], rows[1].GetComponent<SimpleContainerButton>().icon.sprite);
         Assert.Equal(new[] { "English", "Español" }, Host.texts());
         Assert.True(switched);
-        Assert.Equal(0.5f, view.verticalNormalizedPosition);
+        Assert.Equal(0f, view.verticalNormalizedPosition);
         Assert.Equal("English", chosen);
     }
 

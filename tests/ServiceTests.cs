@@ -206,8 +206,14 @@ public class ServiceTests : GameTest
     {
         WebManager web = WebManager.Instance;
         GlobalAdManager ads = GlobalAdManager.Instance;
-        UserInterface first = null, second = null;
-        Host.build(() => { first = menu(); second = menu(); });
+        UserInterface first = null, second = null, early = null;
+        Probe probe = null, earlyProbe = null;
+        // Instance is read before the Awake of the object it finds.
+        Host.build(() => { first = menu(); early = UserInterface.Instance; second = menu(); probe = Game.create<Probe>(); earlyProbe = Probe.Instance; });
+        Assert.Same(first, early);
+        Assert.NotNull(first.flagSprites);
+        Assert.Same(probe, earlyProbe);
+        Assert.True(probe && Probe.hasInstance);
         Assert.False(Game.create<WebManager>());
         Assert.False(Game.create<GlobalAdManager>());
         Assert.Same(first, UserInterface.Instance);
@@ -218,4 +224,7 @@ public class ServiceTests : GameTest
         Assert.Same(web, WebManager.Instance);
         Assert.Same(ads, GlobalAdManager.Instance);
     }
+
+    /// <summary>A game's own persistent singleton, which nothing else uses.</summary>
+    private class Probe : PersistentLocalSingleton<Probe> { }
 }

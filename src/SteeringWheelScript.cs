@@ -50,9 +50,9 @@ public class SteeringWheelScript : BaseUIButtonScript , IBeginDragHandler, IDrag
 
 			// At a limit, the grab offset is re-based so dragging further doesn't build up hidden
 			// rotation.
-			if (zRotValue < -180) {
+			if (zRotValue < -MAX_ROTATION) {
 				angleDelta = transform.eulerAngles.z - CurrentTouchAngle;
-				zRotValue = -180f;
+				zRotValue = -MAX_ROTATION;
 			} else if (zRotValue > MAX_ROTATION) {
 				angleDelta = transform.eulerAngles.z - CurrentTouchAngle;
 				zRotValue = MAX_ROTATION;
@@ -72,9 +72,9 @@ public class SteeringWheelScript : BaseUIButtonScript , IBeginDragHandler, IDrag
 
 
     /// <summary>
-    /// 57.29578 is degrees per radian. This is the angle from the touch point to the wheel centre.
+    /// The angle from the touch point to the wheel centre, in degrees.
     /// </summary>
-    private float CurrentTouchAngle { get { return 57.29578f * Mathf.Atan2(transform.position.y - currentTouch.y, transform.position.x - currentTouch.x); } }
+    private float CurrentTouchAngle { get { return Mathf.Rad2Deg * Mathf.Atan2(transform.position.y - currentTouch.y, transform.position.x - currentTouch.x); } }
 
     public void OnBeginDrag(PointerEventData eventData)
     {

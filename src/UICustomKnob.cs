@@ -50,7 +50,7 @@ public class UICustomKnob : BaseUIButtonScript, IBeginDragHandler, IDragHandler,
         lowLimit = 0;
         // Clockwise knobs rotate toward negative angles, so the range is 0 to -360 and value 0.5
         // is -180 degrees.
-        upLimit = cwRotation ? -360 : MAX_ROTATION;
+        upLimit = cwRotation ? -MAX_ROTATION : MAX_ROTATION;
 
         value = isValueAlreadySet ? mValue : startValue;
 

@@ -43,7 +43,7 @@ public class CameraResize : MonoBehaviour {
         float size2, minSize;
 
         // Half of height over width; for 1024x600 this is about 0.293.
-        float aspect = (float)Screen.height / (float)Screen.width * 0.5f;
+        float aspect = (float)Screen.height / Screen.width * 0.5f;
 
 
         // A zero screen size gives NaN through the logarithm, and the camera is then left

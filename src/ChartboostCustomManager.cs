@@ -53,7 +53,7 @@ public class ChartboostCustomManager : PersistentLocalSingleton<ChartboostCustom
 	/// </summary>
 	public bool onBackPressed ()
 	{
-		return default(bool);
+		return false;
 	}
 	
 	public void showVideo (string placement, Action onRewardAction)

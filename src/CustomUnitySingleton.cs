@@ -6,15 +6,13 @@ public abstract class CustomUnitySingleton<T> : MonoBehaviour
     protected static T _instance;
     public static T Instance {
         get {
-            var instance = _instance;
             // ReferenceEquals skips Unity's null override, so a destroyed instance is still
             // returned until OnDestroy clears it.
-            if (ReferenceEquals(instance, null))
+            if (ReferenceEquals(_instance, null))
             {
-                instance = FindObjectOfType<T>();
-                _instance = instance;
+                _instance = FindObjectOfType<T>();
             }
-            return instance;
+            return _instance;
         }
     }
     public static bool hasInstance = false;

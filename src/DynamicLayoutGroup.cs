@@ -41,12 +41,12 @@ public class DynamicLayoutGroup : HorizontalOrVerticalLayoutGroup
 		// Equal width and height counts as portrait.
 		if (Screen.width > Screen.height) {
 			// In landscape the layout is vertical only when verticalWhen is LandscapeLeft.
-			value = (verticalWhen == ScreenOrientation.LandscapeLeft) ? true : false;
+			value = (verticalWhen == ScreenOrientation.LandscapeLeft);
 			spacing = dynamicSpacing.x;
 		} else {
 			// In portrait it is vertical only when verticalWhen is Portrait; any other value keeps
 			// it horizontal.
-			value = (verticalWhen == ScreenOrientation.Portrait) ? true : false;
+			value = (verticalWhen == ScreenOrientation.Portrait);
 			spacing = dynamicSpacing.y;
 		}
         

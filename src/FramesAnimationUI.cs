@@ -43,12 +43,11 @@ public class FramesAnimationUI : MonoBehaviour
         if (mActive && textures.Length > 1 && direction != 0)
         {
             mDelta += Time.deltaTime;
-            float delay2 = delay;
-            if (delay2 <= mDelta)
+            if (delay <= mDelta)
             {
                 // The overshoot is carried into the next frame to keep timing steady; a delay of 0
                 // or less advances one frame each Update.
-                mDelta = (delay2 > 0f) ? (mDelta - delay2) : 0;
+                mDelta = (delay > 0f) ? (mDelta - delay) : 0;
                 mIndex = mIndex + direction;
                 if (mIndex >= textures.Length || mIndex < 0) {
                     if(loop) {

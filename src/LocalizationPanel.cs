@@ -29,7 +29,7 @@ public class LocalizationPanel : MonoBehaviour {
                 if (languages[i] == CustomUnitySingletonPersistent<BaseDataManager>.Instance.persistentObject.currentLanguage)
                 {
                     // Scrolls the list toward the current language, with 1 as the top.
-                    table.GetComponentInParent<ScrollRect>().verticalNormalizedPosition = 1 - ((float) i / (float) Mathf.Max(1, table.number - 1));
+                    table.GetComponentInParent<ScrollRect>().verticalNormalizedPosition = 1 - ((float) i / Mathf.Max(1, table.number - 1));
                 }
 
                 // A copy is needed so each closure captures its own index, not the loop variable.

@@ -14,16 +14,13 @@ public abstract class PersistentLocalSingleton<T> : MonoBehaviour where T : Comp
     /// </summary>
     public static T Instance {
         get {
-            T temp = _instance;
-
             // The object cast makes this a plain reference check, so a destroyed instance still
             // counts as set and is not searched for again.
-            if ((object)temp == null) {
-                temp = FindObjectOfType<T>();
-                _instance = temp;
+            if ((object)_instance == null) {
+                _instance = FindObjectOfType<T>();
             }
 
-            return temp;
+            return _instance;
         }
     }
 

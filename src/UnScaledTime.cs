@@ -43,13 +43,9 @@ public class UnScaledTime : CustomUnitySingletonPersistent<UnScaledTime> {
     /// Uses real time, so it still fires while Time.timeScale is 0.
     /// </summary>
     public static IEnumerator WaitForRealTime(float delay, Action onComplete) {
-        while (true) {
-            var pauseEndTime = Time.realtimeSinceStartup + delay;
-            while (Time.realtimeSinceStartup < pauseEndTime) { 
-                yield return 0; 
-            }
-
-            break;
+        var pauseEndTime = Time.realtimeSinceStartup + delay;
+        while (Time.realtimeSinceStartup < pauseEndTime) { 
+            yield return 0; 
         }
         onComplete();
     }

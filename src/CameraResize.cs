@@ -40,7 +40,7 @@ public class CameraResize : MonoBehaviour {
         float logHeight = Mathf.Log(size.y / refSize.y, kLogBase);
         float logWeightedAverage = Mathf.Lerp(logWidth, logHeight, factor);
         float scaleFactor = Mathf.Pow(kLogBase, logWeightedAverage) / Screen.height;
-        float size2, minSize;
+        float fitSize, minSize;
 
         // Half of height over width; for 1024x600 this is about 0.293.
         float aspect = (float)Screen.height / Screen.width * 0.5f;
@@ -54,7 +54,7 @@ public class CameraResize : MonoBehaviour {
 
                 // In landscape the camera keeps targetWidth.x world units visible across the
                 // screen.
-                size2 = targetWidth.x * aspect;
+                fitSize = targetWidth.x * aspect;
                 minSize = minSizeLandscape.x * scaleFactor + minSizeLandscape.y;
 
                 Utils.setLocalPositionY(transform, positionLandscape.x * scaleFactor + positionLandscape.y);
@@ -62,7 +62,7 @@ public class CameraResize : MonoBehaviour {
             } else {
                 transform.eulerAngles = portraitEuler;
 
-                size2 = targetWidth.y * aspect;
+                fitSize = targetWidth.y * aspect;
                 minSize = minSizePortrait.x * scaleFactor + minSizePortrait.y;
 
                 Utils.setLocalPositionX(transform, positionPortrait.x * scaleFactor + positionPortrait.y);
@@ -70,7 +70,7 @@ public class CameraResize : MonoBehaviour {
             }
 
             // The fitted width wins unless the scaled minimum size is larger.
-            GetComponent<Camera>().orthographicSize = Mathf.Max(size2, minSize);   
+            GetComponent<Camera>().orthographicSize = Mathf.Max(fitSize, minSize);   
         }
     }
 

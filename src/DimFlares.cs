@@ -6,7 +6,7 @@ public class DimFlares : MonoBehaviour
     public float strength = 1.0f;
  
     float distance = 0;
-    float idx = 0;
+    float distanceFactor = 0;
     LensFlare[] flares;
  
     void Start()
@@ -19,8 +19,8 @@ public class DimFlares : MonoBehaviour
         // The distance is clamped to between 1 and 300, so the brightness neither blows up nor
         // drops to zero.
         distance = Mathf.Clamp(Vector3.Distance(Camera.main.transform.position, transform.position), 1, 300);
-        // Example: strength 1 at distance 7 gives idx 0.5.
-        idx = 7.0f * strength/(2.0f * distance);
+        // Example: strength 1 at distance 7 gives distanceFactor 0.5.
+        distanceFactor = 7.0f * strength/(2.0f * distance);
 
         float angleResult = 1;
 
@@ -38,7 +38,7 @@ public class DimFlares : MonoBehaviour
         for (int c = 0; c < flares.Length;c++)
         {
             // Strength is applied twice, so brightness grows with its square.
-            flares[c].brightness = strength * idx  * angleResult;
+            flares[c].brightness = strength * distanceFactor  * angleResult;
         }
     }
 }

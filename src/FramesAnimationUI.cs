@@ -23,7 +23,7 @@ public class FramesAnimationUI : MonoBehaviour
     /// Orders frames by name with the current culture's string comparison.
     /// </summary>
     [ContextMenu("Sort Textures")]
-    public void SortTextures1() {
+    public void SortTextures() {
         Array.Sort(textures, delegate (Texture2D x, Texture2D y) {
             return String.Compare(x.name, y.name);
         });

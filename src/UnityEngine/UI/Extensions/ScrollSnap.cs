@@ -86,8 +86,8 @@ namespace UnityEngine.UI.Extensions
 				for (int i = 0; i < Pagination.transform.childCount; i++) {
 					// A per-iteration copy, so each click handler keeps its own page index instead
 					// of the final loop value.
-					int jj = i;
-					Pagination.transform.GetChild (i).GetComponent<BaseUIButtonScript>().onClickAction = (gObject) => {goToScreen(jj);};
+					int screenIndex = i;
+					Pagination.transform.GetChild (i).GetComponent<BaseUIButtonScript>().onClickAction = (gObject) => {goToScreen(screenIndex);};
 				}
 			}
 
@@ -140,8 +140,8 @@ namespace UnityEngine.UI.Extensions
 				ChangeBulletsInfo(CurrentScreen());
 
 				for (int i = 0; i < Pagination.transform.childCount; i++) {
-					int jj = i;
-					Pagination.transform.GetChild (i).GetComponent<BaseUIButtonScript>().onClickAction = (gObject) => {goToScreen(jj);};
+					int screenIndex = i;
+					Pagination.transform.GetChild (i).GetComponent<BaseUIButtonScript>().onClickAction = (gObject) => {goToScreen(screenIndex);};
 				}
 			}
 		}
